@@ -1,0 +1,26 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media.Animation;
+
+namespace SDKManager
+{
+    /// <summary>
+    /// Picks the icon MessageBoxWindow shows; NoIcon shows none.
+    /// </summary>
+    public enum IconType
+    {
+        Information,
+        Warning,
+        NoIcon
+    }
+
+    /// <summary>
+    /// Sets which buttons MessageBoxWindow offers.
+    /// </summary>
+    public enum MessageBoxButton
+    {
+        OK,
+        YesNo,
+        ContinueCancel
+    }
+}

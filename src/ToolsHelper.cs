@@ -1,0 +1,277 @@
+namespace SDKManager
+{
+    using PlatformManagement.Core;
+    using System;
+    using System.Diagnostics;
+    using System.IO;
+
+    /// <summary>
+    /// Tools Helper
+    /// </summary>
+    class ToolsHelper
+    {
+        /// <summary>
+        /// Method which determines whether or not to replace environment variables
+        /// </summary>
+        public static string ExpandEnvironmentVariables(string name)
+        {
+            // Only the first %NAME% pair is expanded; any later pair is left as written.
+            int startIdx = name.IndexOf('%');
+            // A lone '%' as the last character has nothing after it to close a variable, so the
+            // name is returned unchanged.
+            if (startIdx >= 0 && startIdx < name.Length - 1)
+            {
+                var endIdx = name.IndexOf('%', startIdx + 1);
+                // With no closing '%', endIdx is -1 and Substring throws outside the try block, so
+                // the exception reaches the caller.
+                var var = name.Substring(startIdx, endIdx - startIdx + 1);
+                var val = var.Trim(new[] { '%' });
+                try
+                {
+                    var target = EnvironmentVariableTarget.Machine;
+                    // Reads machine-level variables only; one set just for the user or the process
+                    // is not seen.
+                    var newVal = Environment.GetEnvironmentVariable(val,target);
+                    // If the variable is not set, newVal is null and Replace removes the %NAME%
+                    // text, e.g. "%X%\\a.exe" becomes "\\a.exe".
+                    return name.Replace(var, newVal);
+                }
+                catch (Exception) { }
+            }
+            return name; // finally just return if not found
+        }
+
+        /// <summary>
+        /// Method which returns the path to the KitMgr exe
+        /// </summary>
+        public static string GetKitManagerExePath()
+        {
+            string path = "%BREWMP_TOOLSETS_ALL%\\Launcher\\KM.exe";
+            string _kitMgrPath = ToolsHelper.ExpandEnvironmentVariables(path);
+            return _kitMgrPath;
+        }
+
+        /// <summary>
+        /// Method which returns the path to the KitMgr results file
+        /// </summary>
+        public static string GetKitManagerResultsFilePath()
+        {
+            var specialFolder = Environment.SpecialFolder.ApplicationData;
+            // Result files live under the user's roaming application data, not under the toolsets
+            // folder.
+            string path = Path.Combine(Environment.GetFolderPath(specialFolder), "Talvavan\\Brew MP\\KM\\Results.txt");
+            return path;
+        }
+
+        /// <summary>
+        /// Method which returns the path to the ToolSets All folder 
+        /// </summary>
+        public static string GetToolsetsAllPath()
+        {
+            string path = "%BREWMP_TOOLSETS_ALL%";
+            string _pmPath = ToolsHelper.ExpandEnvironmentVariables(path);
+            return _pmPath;
+        }
+
+        /// <summary>
+        /// Method which returns the path to the Platforms All folder 
+        /// </summary>
+        public static string GetPlatformsAllPath()
+        {
+            string path = "%BREWMP_PLATFORMS_ALL%";
+            string _pmPath = ToolsHelper.ExpandEnvironmentVariables(path);
+            return _pmPath;
+        }
+
+        /// <summary>
+        /// Method which returns the path to the Testsets All folder 
+        /// </summary>
+        public static string GetTestsetsAllPath()
+        {
+            string path = "%BREWMP_TESTSETS_ALL%";
+            string _tsPath = ToolsHelper.ExpandEnvironmentVariables(path);
+            return _tsPath;
+        }
+
+        /// <summary>
+        /// Method which returns the path to the PlatformMgr exe
+        /// </summary>
+        public static string GetPlatformManagerExePath()
+        {
+            string path = "%BREWMP_TOOLSETS_ALL%\\Launcher\\PM.exe";
+            string _platformMgrPath = ToolsHelper.ExpandEnvironmentVariables(path);
+            return _platformMgrPath;
+        }
+
+        /// <summary>
+        /// Method which returns the path to the PlatformMgr results file
+        /// </summary>
+        public static string GetPlatformManagerResultsFilePath()
+        {
+            var specialFolder = Environment.SpecialFolder.ApplicationData;
+            string path = Path.Combine(Environment.GetFolderPath(specialFolder), "Talvavan\\Brew MP\\PM\\Results.txt");
+            return path;
+        }
+
+        /// <summary>
+        /// Method which returns the path to the ToolsetMgr exe
+        /// </summary>
+        public static string GetToolsetManagerExePath()
+        {
+            string path = "%BREWMP_TOOLSETS_ALL%\\Launcher\\ToolsMgr.exe";
+            string _toolsetMgrPath = ToolsHelper.ExpandEnvironmentVariables(path);
+            return _toolsetMgrPath;
+        }
+
+        /// <summary>
+        /// Method which returns the path to the ToolsetMgr results file
+        /// </summary>
+        public static string GetToolsetManagerResultsFilePath()
+        {
+            var specialFolder = Environment.SpecialFolder.ApplicationData;
+            string path = Path.Combine(Environment.GetFolderPath(specialFolder), "ToolsMgr\\ToolsMgr.txt");
+            return path;
+        }
+
+        /// <summary>
+        /// Method which returns the path to the TestsetMgr exe
+        /// </summary>
+        public static string GetTestsetManagerExePath()
+        {
+            string path = "%BREWMP_TOOLSETS_ALL%\\Launcher\\TestsMgr.exe";
+            string _testsetMgrPath = ToolsHelper.ExpandEnvironmentVariables(path);
+            return _testsetMgrPath;
+        }
+
+        /// <summary>
+        /// Method which returns the path to the TestsetMgr exe
+        /// when you know which version you want to remove (uninstall)
+        /// </summary>
+        public static string GetTestsetManagerExePath(string Version)
+        {
+            // Version becomes one folder under the testsets root, e.g. "1.2" gives
+            // "%BREWMP_TESTSETS_ALL%\\1.2\\RemoveThisTest.exe" before expansion.
+            string path = String.Format("%BREWMP_TESTSETS_ALL%\\{0}\\RemoveThisTest.exe", Version);
+            string _testsetMgrPath = ToolsHelper.ExpandEnvironmentVariables(path);
+            return _testsetMgrPath;
+        }
+
+        /// <summary>
+        /// Method which returns the path to the TestsetMgr results file
+        /// </summary>
+        public static string GetTestsetManagerResultsFilePath()
+        {
+            var specialFolder = Environment.SpecialFolder.ApplicationData;
+            string path = Path.Combine(Environment.GetFolderPath(specialFolder), "Talvavan\\Brew MP\\TK\\Results.txt");
+            return path;
+        }
+
+        /// <summary>
+        /// Method which calls the action
+        /// </summary>
+        public static OutputInfo ExecuteAction(string exePath, string arguments)
+        {
+            OutputInfo output = null;
+            try
+            {
+                // gather the current information
+                var fileInfo = new FileInfo(exePath);
+
+                // configure a new process
+                var process = new Process();
+                process.StartInfo = new ProcessStartInfo(exePath);
+                // Runs the tool from its own folder so relative paths inside it resolve there.
+                process.StartInfo.WorkingDirectory = fileInfo.DirectoryName;
+                process.StartInfo.Arguments = arguments;
+                // UseShellExecute must be true for the runas verb to take effect; redirection is
+                // not possible with it, hence the false flags.
+                process.StartInfo.UseShellExecute = true;
+                process.StartInfo.RedirectStandardOutput = false;
+                process.StartInfo.RedirectStandardError = false;
+                process.StartInfo.CreateNoWindow = true;
+                process.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
+
+                // if we are running on Vista, then we need the well-known verb 'runas'
+                if (Environment.OSVersion.Version.Major >= 6)
+                {
+                    process.StartInfo.Verb = "runas";
+                }
+
+                // wait for the action to complete
+                process.Start();
+                // Blocks the calling thread until the tool exits; on the UI thread the window
+                // stops responding meanwhile.
+                process.WaitForExit();
+                output = new OutputInfo();
+                // Success only means the process started and exited; its exit code is never looked
+                // at.
+                output.Message = "Success";
+                output.ReturnCode = 0;
+            }
+            catch (Exception ex)
+            {
+                // Includes the user declining the elevation prompt, which makes Start throw.
+                Trace.WriteLine(ex.Message);
+				output = new OutputInfo();
+                output.Message = ex.Message;
+                output.ReturnCode = -1; // -1 : cannot be read
+            }
+            return output;
+        }
+
+        /// <summary>
+        /// Method which calls the action
+        /// </summary>
+        public static OutputInfo ExecuteAction(string exePath, string arguments, string outputFilePath)
+        {
+            OutputInfo output = null;
+            try
+            {
+                // gather the current information
+                var fileInfo = new FileInfo(exePath);
+
+                // configure a new process
+                var process = new Process();
+                process.StartInfo = new ProcessStartInfo(exePath);
+                process.StartInfo.WorkingDirectory = fileInfo.DirectoryName;
+                process.StartInfo.Arguments = arguments;
+                process.StartInfo.UseShellExecute = true;
+                process.StartInfo.RedirectStandardOutput = false;
+                process.StartInfo.RedirectStandardError = false;
+                process.StartInfo.CreateNoWindow = true;
+                process.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
+
+                // if we are running on Vista, then we need the well-known verb 'runas'
+                if (Environment.OSVersion.Version.Major >= 6)
+                {
+                    process.StartInfo.Verb = "runas";
+                }
+                // wait for the action to complete, then gather the results by searching the results file path
+                process.Start();
+                process.WaitForExit();
+                // The tool is expected to write its results here; a file left from an earlier run
+                // would be read as this run's result.
+                if (File.Exists(outputFilePath))
+                {
+                    string message = File.ReadAllText(outputFilePath);
+                    // The file text is handed to OutputInfo to parse into message and return code.
+                    output = new OutputInfo(message);
+                }
+                else
+                {
+                    output = new OutputInfo();
+                    output.Message = "Error";
+                    output.ReturnCode = -1; // -1 : cannot be read
+                }
+            }
+            catch (Exception ex)
+            {
+                Trace.WriteLine(ex.Message);
+                output = new OutputInfo();
+                output.Message = ex.Message;
+                output.ReturnCode = -1; // -1 : cannot be read
+            }
+            return output;
+        }
+    }
+}
