@@ -46,7 +46,7 @@ namespace SDKManager
         {
             switch (IconType)
             {
-                case IconType.Info:
+                case IconType.Information:
                     this._icon.Source = (ImageSource)this.FindResource("infoIcon");
                     break;
                 case IconType.Warning:
