@@ -1,4 +1,5 @@
-// Stand-in for the SDK's libraries: the folder rules that the three managers below share.
+// Stand-in for the SDK's libraries: the folder rules that PlatformManager, TestsetManager and
+// ToolsetManager share.
 namespace SdkCore
 {
     using System;
