@@ -44,8 +44,9 @@ namespace Managers
         private static Int32 Main(String[] args)
         {
             Int32 nameIndex = args.FirstOrDefault() == "sck" ? 2 : 1;
+            String verb = String.Join(" ", args.Take(nameIndex));
             Command command;
-            if (!Commands.TryGetValue(String.Join(" ", args.Take(nameIndex)), out command)
+            if (!Commands.TryGetValue(verb, out command)
                 || args.Length < nameIndex + 1 || args.Length > nameIndex + 2
                 || (args.Length == nameIndex + 2 && args[nameIndex + 1] != command.ToFileFlag))
             {
@@ -54,7 +55,7 @@ namespace Managers
             }
 
             String name = args[nameIndex];
-            String message = String.Format("{0} {1}: done", String.Join(" ", args.Take(nameIndex)), name);
+            String message = String.Format("{0} {1}: done", verb, name);
             Int32 code = 0;
             try
             {
