@@ -32,9 +32,11 @@ namespace SDKManager
                     // Reads machine-level variables only; one set just for the user or the process
                     // is not seen.
                     var newVal = Environment.GetEnvironmentVariable(val,target);
-                    // If the variable is not set, newVal is null and Replace removes the %NAME%
-                    // text, e.g. "%X%\\a.exe" becomes "\\a.exe".
-                    return name.Replace(var, newVal);
+                    // If the variable is not set, newVal is null and the %NAME% text is kept.
+                    if (newVal != null)
+                    {
+                        return name.Replace(var, newVal);
+                    }
                 }
                 catch (Exception) { }
             }

@@ -57,5 +57,12 @@ namespace SDKManager.Tests
             Assert.Equal(-1, output.ReturnCode);
             Assert.True(Directory.Exists(Path.Combine(root, "platforms", "Platform 1")));
         }
+
+        [Fact]
+        public void ManagerExePath_KeepsAVariableThatIsNotSetAsWritten()
+        {
+            // Under Mono a machine-level variable always reads as not set.
+            Assert.Equal("%BREWMP_TOOLSETS_ALL%\\Launcher\\PM.exe", ToolsHelper.GetPlatformManagerExePath());
+        }
     }
 }
