@@ -180,35 +180,37 @@ namespace SDKManager
                 var fileInfo = new FileInfo(exePath);
 
                 // configure a new process
-                var process = new Process();
-                process.StartInfo = new ProcessStartInfo(exePath);
-                // Runs the tool from its own folder so relative paths inside it resolve there.
-                process.StartInfo.WorkingDirectory = fileInfo.DirectoryName;
-                process.StartInfo.Arguments = arguments;
-                // UseShellExecute must be true for the runas verb to take effect; redirection is
-                // not possible with it, hence the false flags.
-                process.StartInfo.UseShellExecute = true;
-                process.StartInfo.RedirectStandardOutput = false;
-                process.StartInfo.RedirectStandardError = false;
-                process.StartInfo.CreateNoWindow = true;
-                process.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
-
-                // if we are running on Vista, then we need the well-known verb 'runas'
-                if (Environment.OSVersion.Version.Major >= 6)
+                using (var process = new Process())
                 {
-                    process.StartInfo.Verb = "runas";
-                }
+                    process.StartInfo = new ProcessStartInfo(exePath);
+                    // Runs the tool from its own folder so relative paths inside it resolve there.
+                    process.StartInfo.WorkingDirectory = fileInfo.DirectoryName;
+                    process.StartInfo.Arguments = arguments;
+                    // UseShellExecute must be true for the runas verb to take effect; redirection is
+                    // not possible with it, hence the false flags.
+                    process.StartInfo.UseShellExecute = true;
+                    process.StartInfo.RedirectStandardOutput = false;
+                    process.StartInfo.RedirectStandardError = false;
+                    process.StartInfo.CreateNoWindow = true;
+                    process.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
 
-                // wait for the action to complete
-                process.Start();
-                // Blocks the calling thread until the tool exits; on the UI thread the window
-                // stops responding meanwhile.
-                process.WaitForExit();
-                output = new OutputInfo();
-                // Success only means the process started and exited; its exit code is never looked
-                // at.
-                output.Message = "Success";
-                output.ReturnCode = 0;
+                    // if we are running on Vista, then we need the well-known verb 'runas'
+                    if (Environment.OSVersion.Version.Major >= 6)
+                    {
+                        process.StartInfo.Verb = "runas";
+                    }
+
+                    // wait for the action to complete
+                    process.Start();
+                    // Blocks the calling thread until the tool exits; on the UI thread the window
+                    // stops responding meanwhile.
+                    process.WaitForExit();
+                    output = new OutputInfo();
+                    // Success only means the process started and exited; its exit code is never looked
+                    // at.
+                    output.Message = "Success";
+                    output.ReturnCode = 0;
+                }
             }
             catch (Exception ex)
             {
@@ -233,37 +235,39 @@ namespace SDKManager
                 var fileInfo = new FileInfo(exePath);
 
                 // configure a new process
-                var process = new Process();
-                process.StartInfo = new ProcessStartInfo(exePath);
-                process.StartInfo.WorkingDirectory = fileInfo.DirectoryName;
-                process.StartInfo.Arguments = arguments;
-                process.StartInfo.UseShellExecute = true;
-                process.StartInfo.RedirectStandardOutput = false;
-                process.StartInfo.RedirectStandardError = false;
-                process.StartInfo.CreateNoWindow = true;
-                process.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
+                using (var process = new Process())
+                {
+                    process.StartInfo = new ProcessStartInfo(exePath);
+                    process.StartInfo.WorkingDirectory = fileInfo.DirectoryName;
+                    process.StartInfo.Arguments = arguments;
+                    process.StartInfo.UseShellExecute = true;
+                    process.StartInfo.RedirectStandardOutput = false;
+                    process.StartInfo.RedirectStandardError = false;
+                    process.StartInfo.CreateNoWindow = true;
+                    process.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
 
-                // if we are running on Vista, then we need the well-known verb 'runas'
-                if (Environment.OSVersion.Version.Major >= 6)
-                {
-                    process.StartInfo.Verb = "runas";
-                }
-                // wait for the action to complete, then gather the results by searching the results file path
-                process.Start();
-                process.WaitForExit();
-                // The tool is expected to write its results here; a file left from an earlier run
-                // would be read as this run's result.
-                if (File.Exists(outputFilePath))
-                {
-                    string message = File.ReadAllText(outputFilePath);
-                    // The file text is handed to OutputInfo to parse into message and return code.
-                    output = new OutputInfo(message);
-                }
-                else
-                {
-                    output = new OutputInfo();
-                    output.Message = "Error";
-                    output.ReturnCode = -1; // -1 : cannot be read
+                    // if we are running on Vista, then we need the well-known verb 'runas'
+                    if (Environment.OSVersion.Version.Major >= 6)
+                    {
+                        process.StartInfo.Verb = "runas";
+                    }
+                    // wait for the action to complete, then gather the results by searching the results file path
+                    process.Start();
+                    process.WaitForExit();
+                    // The tool is expected to write its results here; a file left from an earlier run
+                    // would be read as this run's result.
+                    if (File.Exists(outputFilePath))
+                    {
+                        string message = File.ReadAllText(outputFilePath);
+                        // The file text is handed to OutputInfo to parse into message and return code.
+                        output = new OutputInfo(message);
+                    }
+                    else
+                    {
+                        output = new OutputInfo();
+                        output.Message = "Error";
+                        output.ReturnCode = -1; // -1 : cannot be read
+                    }
                 }
             }
             catch (Exception ex)
