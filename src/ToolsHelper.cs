@@ -251,11 +251,16 @@ namespace SDKManager
                     {
                         process.StartInfo.Verb = "runas";
                     }
+                    // A results file left from an earlier run is removed first, so that it is not
+                    // read as this run's result.
+                    if (File.Exists(outputFilePath))
+                    {
+                        File.Delete(outputFilePath);
+                    }
                     // wait for the action to complete, then gather the results by searching the results file path
                     process.Start();
                     process.WaitForExit();
-                    // The tool is expected to write its results here; a file left from an earlier run
-                    // would be read as this run's result.
+                    // The tool is expected to write its results here.
                     if (File.Exists(outputFilePath))
                     {
                         string message = File.ReadAllText(outputFilePath);

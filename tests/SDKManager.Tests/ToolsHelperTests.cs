@@ -59,6 +59,18 @@ namespace SDKManager.Tests
         }
 
         [Fact]
+        public void ExecuteAction_AResultsFileFromAnEarlierRunIsNotThisRunsResult()
+        {
+            String resultsFilePath = ToolsHelper.GetPlatformManagerResultsFilePath();
+            ToolsHelper.ExecuteAction(manager, " rp \"Platform 1\" -o", resultsFilePath);
+
+            // Without -o the manager writes no results file.
+            OutputInfo output = ToolsHelper.ExecuteAction(manager, " rp \"Platform 2\"", resultsFilePath);
+
+            Assert.Equal(-1, output.ReturnCode);
+        }
+
+        [Fact]
         public void ManagerExePath_KeepsAVariableThatIsNotSetAsWritten()
         {
             // Under Mono a machine-level variable always reads as not set.
