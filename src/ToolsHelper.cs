@@ -206,10 +206,9 @@ namespace SDKManager
                     // stops responding meanwhile.
                     process.WaitForExit();
                     output = new OutputInfo();
-                    // Success only means the process started and exited; its exit code is never looked
-                    // at.
-                    output.Message = "Success";
-                    output.ReturnCode = 0;
+                    // The tool's exit code is the result: 0 on success.
+                    output.ReturnCode = process.ExitCode;
+                    output.Message = (output.ReturnCode == 0) ? "Success" : "Error";
                 }
             }
             catch (Exception ex)

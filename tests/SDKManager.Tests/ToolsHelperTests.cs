@@ -71,6 +71,14 @@ namespace SDKManager.Tests
         }
 
         [Fact]
+        public void ExecuteAction_WithoutAResultsFileReturnsTheManagersExitCode()
+        {
+            Assert.Equal(0, ToolsHelper.ExecuteAction(manager, " rp \"Platform 1\"").ReturnCode);
+            // The manager exits with -1, which Linux reports as 255.
+            Assert.NotEqual(0, ToolsHelper.ExecuteAction(manager, " rp \"Platform 2\"").ReturnCode);
+        }
+
+        [Fact]
         public void ManagerExePath_KeepsAVariableThatIsNotSetAsWritten()
         {
             // Under Mono a machine-level variable always reads as not set.
