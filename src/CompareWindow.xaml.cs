@@ -156,12 +156,17 @@ namespace SDKManager
                         bmpIdXmlDocument.XmlResolver = null;
                         try
                         {
-                            // A load failure is swallowed. The empty document then matches no
-                            // nodes, so that platform adds nothing and every row shows "No" for
-                            // it.
+                            // On a load failure the empty document matches no nodes, so that
+                            // platform adds nothing and every row shows "No" for it; a warning
+                            // names the file and the error.
                             bmpIdXmlDocument.Load(bmpIdXmlFileInfo.FullName);
                         }
-                        catch { };
+                        catch (Exception ex)
+                        {
+                            MessageBoxWindow warning = new MessageBoxWindow(platform.Name, new string[] { bmpIdXmlFileInfo.FullName, ex.Message }, MessageBoxButton.OK, IconType.Warning);
+                            warning.Owner = this;
+                            warning.ShowDialog();
+                        }
                         XmlNodeList bmpIdXmlNodeList = bmpIdXmlDocument.SelectNodes("/BMPINFO/BrewHeaderDataList/BMPId");
                         foreach (XmlNode node in bmpIdXmlNodeList)
                         {
