@@ -38,8 +38,8 @@ namespace SDKManager
             // a null reference.
             ToggleButton myToggle = Template.FindName("HeaderSite", this) as ToggleButton;
             // The close button lives inside the toggle's own template, which is applied later, so
-            // the lookup waits for Loaded. Loaded can fire again, and each time another Click
-            // handler is added.
+            // the lookup waits for Loaded. Loaded can fire again, so the Click handler is removed
+            // before it is added.
             myToggle.Loaded += new RoutedEventHandler(toggleButton_Loaded);
         }
 
@@ -56,6 +56,7 @@ namespace SDKManager
             Button closeButton = toggleButton.Template.FindName("PART_Close", toggleButton) as Button;
             if (null != closeButton)
             {
+                closeButton.Click -= new RoutedEventHandler(closeButton_Click);
                 closeButton.Click += new RoutedEventHandler(closeButton_Click);
             }
         }
