@@ -6,17 +6,16 @@ namespace SDKManager
 
     public class AlternatingBlockStyleSelector : StyleSelector
     {
-        private Boolean isAlternate = true;
-
         public Style DefaultStyle { get; set; }
         public Style AlternateStyle { get; set; }
 
         public override Style SelectStyle(Object item, DependencyObject container)
         {
-            // Alternation follows call order, not item position; the first call returns
+            // Alternation follows the item's position in its list; the first item gets
             // AlternateStyle.
-            Style selectedStyle = (isAlternate) ? AlternateStyle : DefaultStyle;
-            isAlternate = !isAlternate;
+            ItemsControl owner = ItemsControl.ItemsControlFromItemContainer(container);
+            Int32 index = owner.ItemContainerGenerator.IndexFromContainer(container);
+            Style selectedStyle = (index % 2 == 0) ? AlternateStyle : DefaultStyle;
 
             return selectedStyle;
         }
