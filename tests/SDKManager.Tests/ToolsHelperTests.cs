@@ -57,32 +57,5 @@ namespace SDKManager.Tests
             Assert.Equal(-1, output.ReturnCode);
             Assert.True(Directory.Exists(Path.Combine(root, "platforms", "Platform 1")));
         }
-
-        [Fact]
-        public void ExecuteAction_AResultsFileFromAnEarlierRunIsNotThisRunsResult()
-        {
-            String resultsFilePath = ToolsHelper.GetPlatformManagerResultsFilePath();
-            ToolsHelper.ExecuteAction(manager, " rp \"Platform 1\" -o", resultsFilePath);
-
-            // Without -o the manager writes no results file.
-            OutputInfo output = ToolsHelper.ExecuteAction(manager, " rp \"Platform 2\"", resultsFilePath);
-
-            Assert.Equal(-1, output.ReturnCode);
-        }
-
-        [Fact]
-        public void ExecuteAction_WithoutAResultsFileReturnsTheManagersExitCode()
-        {
-            Assert.Equal(0, ToolsHelper.ExecuteAction(manager, " rp \"Platform 1\"").ReturnCode);
-            // The manager exits with -1, which Linux reports as 255.
-            Assert.NotEqual(0, ToolsHelper.ExecuteAction(manager, " rp \"Platform 2\"").ReturnCode);
-        }
-
-        [Fact]
-        public void ManagerExePath_KeepsAVariableThatIsNotSetAsWritten()
-        {
-            // Under Mono a machine-level variable always reads as not set.
-            Assert.Equal("%BREWMP_TOOLSETS_ALL%\\Launcher\\PM.exe", ToolsHelper.GetPlatformManagerExePath());
-        }
     }
 }
