@@ -15,16 +15,16 @@ namespace SDKManager
             InitializeComponent();
         }
 
-        public MessageBoxWindow(String title, String message, MessageBoxButton buttonsType, IconType IconType)
+        public MessageBoxWindow(String title, String message, MessageBoxButton buttonsType, IconType iconType)
         {
             InitializeComponent();
             // The title text is prefixed with one space.
             this.Title = " " + title;
             this._messageTextBlock.Text = message;
-            this.SetIconAndButtons(buttonsType, IconType);
+            this.SetIconAndButtons(buttonsType, iconType);
         }
 
-        public MessageBoxWindow(String title, String[] messages, MessageBoxButton buttonsType, IconType IconType)
+        public MessageBoxWindow(String title, String[] messages, MessageBoxButton buttonsType, IconType iconType)
         {
             InitializeComponent();
             this.Title = " " + title;
@@ -39,12 +39,12 @@ namespace SDKManager
                 this._messageStackPanel.Children.Add(tbl);
             }
 
-            this.SetIconAndButtons(buttonsType, IconType);
+            this.SetIconAndButtons(buttonsType, iconType);
         }
 
-        private void SetIconAndButtons(MessageBoxButton buttonsType, SDKManager.IconType IconType)
+        private void SetIconAndButtons(MessageBoxButton buttonsType, IconType iconType)
         {
-            switch (IconType)
+            switch (iconType)
             {
                 case IconType.Information:
                     this._icon.Source = (ImageSource)this.FindResource("infoIcon");
