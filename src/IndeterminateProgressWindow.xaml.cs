@@ -13,7 +13,7 @@ namespace SDKManager
 	public partial class IndeterminateProgressWindow : Window
 	{
 		Shape[] ellipses;
-		int loopVar;
+		int ellipseIndex;
 		private DispatcherTimer timer;
 
 		public IndeterminateProgressWindow()
@@ -166,11 +166,11 @@ namespace SDKManager
 		{
 			Exception resultException = null;
 
-			ToolsetManagement.Core.Toolset testset = ts as ToolsetManagement.Core.Toolset;
-			if (testset != null)
+			ToolsetManagement.Core.Toolset toolset = ts as ToolsetManagement.Core.Toolset;
+			if (toolset != null)
 			{
 				string exePath = ToolsHelper.GetToolsetManagerExePath();
-				string args = String.Format(" rm {0} toFile", QuoteArgument(testset.Name));
+				string args = String.Format(" rm {0} toFile", QuoteArgument(toolset.Name));
 				string outputFile = ToolsHelper.GetToolsetManagerResultsFilePath();
 				OutputInfo outputInfo = ToolsHelper.ExecuteAction(exePath, args, outputFile);
 				if (outputInfo.ReturnCode < 0)
@@ -189,11 +189,11 @@ namespace SDKManager
 		{
 			Exception resultException = null;
 
-			ToolsetManagement.Core.Toolset testset = ts as ToolsetManagement.Core.Toolset;
-			if (testset != null)
+			ToolsetManagement.Core.Toolset toolset = ts as ToolsetManagement.Core.Toolset;
+			if (toolset != null)
 			{
 				string exePath = ToolsHelper.GetToolsetManagerExePath();
-				string args = String.Format(" sc {0} toFile", QuoteArgument(testset.Name));
+				string args = String.Format(" sc {0} toFile", QuoteArgument(toolset.Name));
 				string outputFile = ToolsHelper.GetToolsetManagerResultsFilePath();
 				OutputInfo outputInfo = ToolsHelper.ExecuteAction(exePath, args, outputFile);
 				if (outputInfo.ReturnCode < 0)
@@ -213,11 +213,11 @@ namespace SDKManager
 		{
 			Exception resultException = null;
 
-			PlatformManagement.Core.Platform plaform = pf as PlatformManagement.Core.Platform;
-			if (plaform != null)
+			PlatformManagement.Core.Platform platform = pf as PlatformManagement.Core.Platform;
+			if (platform != null)
 			{
 				string exePath = ToolsHelper.GetPlatformManagerExePath();
-				string args = String.Format(" rp {0} -o", QuoteArgument(plaform.Name));
+				string args = String.Format(" rp {0} -o", QuoteArgument(platform.Name));
 				string outputFile = ToolsHelper.GetPlatformManagerResultsFilePath();
 				OutputInfo outputInfo = ToolsHelper.ExecuteAction(exePath, args, outputFile);
 				if (outputInfo.ReturnCode < 0)
@@ -230,11 +230,11 @@ namespace SDKManager
 					DispatcherPriority.Background, new System.Threading.SendOrPostCallback(this.FinishedAction), resultException);
 		}
 
-		private void UninstallTestset(object pf)
+		private void UninstallTestset(object ts)
 		{
 			Exception resultException = null;
 
-			TestsetManagement.Core.Testset testset = pf as TestsetManagement.Core.Testset;
+			TestsetManagement.Core.Testset testset = ts as TestsetManagement.Core.Testset;
 			if (testset != null)
 			{
 				string exePath = ToolsHelper.GetTestsetManagerExePath();
@@ -259,11 +259,11 @@ namespace SDKManager
 		{
 			Exception resultException = null;
 
-			PlatformManagement.Core.Platform plaform = pf as PlatformManagement.Core.Platform;
-			if (plaform != null)
+			PlatformManagement.Core.Platform platform = pf as PlatformManagement.Core.Platform;
+			if (platform != null)
 			{
 				string exePath = ToolsHelper.GetKitManagerExePath();
-				string args = String.Format(" sck -p {0} -o", QuoteArgument(plaform.Name));
+				string args = String.Format(" sck -p {0} -o", QuoteArgument(platform.Name));
 				string outputFile = ToolsHelper.GetKitManagerResultsFilePath();
 				OutputInfo outputInfo = ToolsHelper.ExecuteAction(exePath, args, outputFile);
 				if (outputInfo.ReturnCode < 0)
@@ -276,11 +276,11 @@ namespace SDKManager
 					DispatcherPriority.Background, new System.Threading.SendOrPostCallback(this.FinishedAction), resultException);
 		}
 
-		private void SetDefaultTestset(object pf)
+		private void SetDefaultTestset(object ts)
 		{
 			Exception resultException = null;
 
-			TestsetManagement.Core.Testset testset = pf as TestsetManagement.Core.Testset;
+			TestsetManagement.Core.Testset testset = ts as TestsetManagement.Core.Testset;
 			if (testset != null)
 			{
 				string exePath = ToolsHelper.GetKitManagerExePath();
@@ -372,16 +372,16 @@ namespace SDKManager
 
 		void AnimateProgress()
 		{
-			EnableEllipse(this.loopVar);
-			// Example: loopVar runs 0 to 8. After lighting ellipse 8 (8 > 9 - 2) it resets to 0,
+			EnableEllipse(this.ellipseIndex);
+			// Example: ellipseIndex runs 0 to 8. After lighting ellipse 8 (8 > 9 - 2) it resets to 0,
 			// so the next tick lights ellipse 0.
-			if (this.loopVar > this.ellipses.Length - 2)
+			if (this.ellipseIndex > this.ellipses.Length - 2)
 			{
-				this.loopVar = 0;
+				this.ellipseIndex = 0;
 				return;
 			}
 
-			this.loopVar++;
+			this.ellipseIndex++;
 		}
 
 		void EnableEllipse(Int32 i)
