@@ -1,6 +1,5 @@
 namespace SDKManager
 {
-    using PlatformManagement.Core;
     using System;
     using System.Diagnostics;
     using System.IO;
@@ -24,18 +23,17 @@ namespace SDKManager
                 var endIdx = name.IndexOf('%', startIdx + 1);
                 // With no closing '%', endIdx is -1 and Substring throws outside the try block, so
                 // the exception reaches the caller.
-                var var = name.Substring(startIdx, endIdx - startIdx + 1);
-                var val = var.Trim(new[] { '%' });
+                var token = name.Substring(startIdx, endIdx - startIdx + 1);
+                var variableName = token.Trim(new[] { '%' });
                 try
                 {
-                    var target = EnvironmentVariableTarget.Machine;
                     // Reads machine-level variables only; one set just for the user or the process
                     // is not seen.
-                    var newVal = Environment.GetEnvironmentVariable(val,target);
+                    var newVal = Environment.GetEnvironmentVariable(variableName, EnvironmentVariableTarget.Machine);
                     // If the variable is not set, newVal is null and the %NAME% text is kept.
                     if (newVal != null)
                     {
-                        return name.Replace(var, newVal);
+                        return name.Replace(token, newVal);
                     }
                 }
                 catch (Exception) { }
@@ -49,8 +47,7 @@ namespace SDKManager
         public static string GetKitManagerExePath()
         {
             string path = "%BREWMP_TOOLSETS_ALL%\\Launcher\\KM.exe";
-            string _kitMgrPath = ToolsHelper.ExpandEnvironmentVariables(path);
-            return _kitMgrPath;
+            return ToolsHelper.ExpandEnvironmentVariables(path);
         }
 
         /// <summary>
@@ -58,11 +55,9 @@ namespace SDKManager
         /// </summary>
         public static string GetKitManagerResultsFilePath()
         {
-            var specialFolder = Environment.SpecialFolder.ApplicationData;
             // Result files live under the user's roaming application data, not under the toolsets
             // folder.
-            string path = Path.Combine(Environment.GetFolderPath(specialFolder), "Talvavan\\Brew MP\\KM\\Results.txt");
-            return path;
+            return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Talvavan\\Brew MP\\KM\\Results.txt");
         }
 
         /// <summary>
@@ -71,8 +66,7 @@ namespace SDKManager
         public static string GetToolsetsAllPath()
         {
             string path = "%BREWMP_TOOLSETS_ALL%";
-            string _pmPath = ToolsHelper.ExpandEnvironmentVariables(path);
-            return _pmPath;
+            return ToolsHelper.ExpandEnvironmentVariables(path);
         }
 
         /// <summary>
@@ -81,8 +75,7 @@ namespace SDKManager
         public static string GetPlatformsAllPath()
         {
             string path = "%BREWMP_PLATFORMS_ALL%";
-            string _pmPath = ToolsHelper.ExpandEnvironmentVariables(path);
-            return _pmPath;
+            return ToolsHelper.ExpandEnvironmentVariables(path);
         }
 
         /// <summary>
@@ -91,8 +84,7 @@ namespace SDKManager
         public static string GetTestsetsAllPath()
         {
             string path = "%BREWMP_TESTSETS_ALL%";
-            string _tsPath = ToolsHelper.ExpandEnvironmentVariables(path);
-            return _tsPath;
+            return ToolsHelper.ExpandEnvironmentVariables(path);
         }
 
         /// <summary>
@@ -101,8 +93,7 @@ namespace SDKManager
         public static string GetPlatformManagerExePath()
         {
             string path = "%BREWMP_TOOLSETS_ALL%\\Launcher\\PM.exe";
-            string _platformMgrPath = ToolsHelper.ExpandEnvironmentVariables(path);
-            return _platformMgrPath;
+            return ToolsHelper.ExpandEnvironmentVariables(path);
         }
 
         /// <summary>
@@ -110,9 +101,7 @@ namespace SDKManager
         /// </summary>
         public static string GetPlatformManagerResultsFilePath()
         {
-            var specialFolder = Environment.SpecialFolder.ApplicationData;
-            string path = Path.Combine(Environment.GetFolderPath(specialFolder), "Talvavan\\Brew MP\\PM\\Results.txt");
-            return path;
+            return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Talvavan\\Brew MP\\PM\\Results.txt");
         }
 
         /// <summary>
@@ -121,8 +110,7 @@ namespace SDKManager
         public static string GetToolsetManagerExePath()
         {
             string path = "%BREWMP_TOOLSETS_ALL%\\Launcher\\ToolsMgr.exe";
-            string _toolsetMgrPath = ToolsHelper.ExpandEnvironmentVariables(path);
-            return _toolsetMgrPath;
+            return ToolsHelper.ExpandEnvironmentVariables(path);
         }
 
         /// <summary>
@@ -130,9 +118,7 @@ namespace SDKManager
         /// </summary>
         public static string GetToolsetManagerResultsFilePath()
         {
-            var specialFolder = Environment.SpecialFolder.ApplicationData;
-            string path = Path.Combine(Environment.GetFolderPath(specialFolder), "ToolsMgr\\ToolsMgr.txt");
-            return path;
+            return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "ToolsMgr\\ToolsMgr.txt");
         }
 
         /// <summary>
@@ -141,21 +127,19 @@ namespace SDKManager
         public static string GetTestsetManagerExePath()
         {
             string path = "%BREWMP_TOOLSETS_ALL%\\Launcher\\TestsMgr.exe";
-            string _testsetMgrPath = ToolsHelper.ExpandEnvironmentVariables(path);
-            return _testsetMgrPath;
+            return ToolsHelper.ExpandEnvironmentVariables(path);
         }
 
         /// <summary>
         /// Method which returns the path to the TestsetMgr exe
         /// when you know which version you want to remove (uninstall)
         /// </summary>
-        public static string GetTestsetManagerExePath(string Version)
+        public static string GetTestsetManagerExePath(string version)
         {
-            // Version becomes one folder under the testsets root, e.g. "1.2" gives
+            // The version becomes one folder under the testsets root, e.g. "1.2" gives
             // "%BREWMP_TESTSETS_ALL%\\1.2\\RemoveThisTest.exe" before expansion.
-            string path = String.Format("%BREWMP_TESTSETS_ALL%\\{0}\\RemoveThisTest.exe", Version);
-            string _testsetMgrPath = ToolsHelper.ExpandEnvironmentVariables(path);
-            return _testsetMgrPath;
+            string path = String.Format("%BREWMP_TESTSETS_ALL%\\{0}\\RemoveThisTest.exe", version);
+            return ToolsHelper.ExpandEnvironmentVariables(path);
         }
 
         /// <summary>
@@ -163,9 +147,7 @@ namespace SDKManager
         /// </summary>
         public static string GetTestsetManagerResultsFilePath()
         {
-            var specialFolder = Environment.SpecialFolder.ApplicationData;
-            string path = Path.Combine(Environment.GetFolderPath(specialFolder), "Talvavan\\Brew MP\\TK\\Results.txt");
-            return path;
+            return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Talvavan\\Brew MP\\TK\\Results.txt");
         }
 
         /// <summary>
