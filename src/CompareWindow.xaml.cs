@@ -34,9 +34,6 @@ namespace SDKManager
         public CompareWindow(List<PlatformManagement.Core.Platform> platforms)
         {
             InitializeComponent();
-            // This allocation is replaced on the next line, so the field ends up sharing the
-            // caller's list.
-            _platformsList = new List<PlatformManagement.Core.Platform>();
             _platformsList = platforms;
         }
 
@@ -79,7 +76,7 @@ namespace SDKManager
         /// <summary>
         /// Filter the items displayed on the grid, based on the search text. 
         /// </summary>
-        private bool SearchFilter(Object sender)
+        private bool SearchFilter(Object item)
         {
             // The controls can be null if the filter runs before the XAML fields are assigned. If
             // only one of them is null, the lines below still dereference it.
@@ -90,7 +87,7 @@ namespace SDKManager
 
             bool shouldDisplay = false;
             string str = _filterTextBox.Text;
-            PlatformClassId classIdObj = sender as PlatformClassId;
+            PlatformClassId classIdObj = item as PlatformClassId;
             if (classIdObj != null)
             {
                 if (string.IsNullOrEmpty(str))
