@@ -13,7 +13,7 @@ namespace SDKManager
         public List<String> SubFamilies { get; set; }
         public String[] Values { get; set; }
 
-        // strnig comperison  withignoring character cas
+        // string comparison ignoring character case
         public Boolean Contains(String str)
         {
             // True if any field contains str, ignoring case. The checks stop at the first match.
@@ -53,7 +53,7 @@ namespace SDKManager
                     break;
 				    }
 
-                oldV = String.Copy(str);
+                oldV = str;
             }
 
             return differ;
