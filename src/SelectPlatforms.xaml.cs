@@ -26,7 +26,7 @@ namespace SDKManager {
             this.PopulatePlatformList();
         }
         
-        private void button1_Click(object sender, System.Windows.RoutedEventArgs e) {
+        private void CloseButton_Click(object sender, System.Windows.RoutedEventArgs e) {
             this.Close();
         }
         
@@ -82,7 +82,7 @@ namespace SDKManager {
             }
         }
         
-        private void button2_Click(object sender, System.Windows.RoutedEventArgs e) {
+        private void CompareButton_Click(object sender, System.Windows.RoutedEventArgs e) {
             try {
                 // A comparison needs at least two platforms; zero or one selected brings up the
                 // warning instead.
@@ -90,11 +90,9 @@ namespace SDKManager {
                     this.Compare_ClassIds();
                 }
                 else {
-                    System.Text.StringBuilder _Title = new System.Text.StringBuilder();
-                    System.Text.StringBuilder _Msg = new System.Text.StringBuilder();
-                    _Title.Append(((string)(System.Windows.Application.Current.FindResource("SelectPlatforms"))));
-                    _Msg.Append(((string)(System.Windows.Application.Current.FindResource("SelectPlatformsWarning"))));
-                    MessageBoxWindow warning = new MessageBoxWindow(_Title.ToString(), _Msg.ToString(), MessageBoxButton.OK, IconType.Warning);
+                    string title = (string)System.Windows.Application.Current.FindResource("SelectPlatforms");
+                    string message = (string)System.Windows.Application.Current.FindResource("SelectPlatformsWarning");
+                    MessageBoxWindow warning = new MessageBoxWindow(title, message, MessageBoxButton.OK, IconType.Warning);
                     warning.Owner = this;
                     warning.ShowDialog();
                 }
