@@ -63,8 +63,8 @@ namespace SDKManager {
             foreach (object obj in children) {
                 RadioButton _radioButton = (obj as System.Windows.Controls.RadioButton);
                 if ((_radioButton != null)) {
-                    bool? _isAnswerSelected = ((bool?)(_radioButton.GetValue(RadioButton.IsCheckedProperty)));
-                    if (((bool)(_isAnswerSelected != null && _isAnswerSelected == true))) {
+                    bool? _isChecked = ((bool?)(_radioButton.GetValue(RadioButton.IsCheckedProperty)));
+                    if (_isChecked != null && _isChecked == true) {
                         string _toolsetName = ((string)(_radioButton.GetValue(RadioButton.ContentProperty)));
                         // The toolset is found again by its display name, so names are taken to be
                         // unique.

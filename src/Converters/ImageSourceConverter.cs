@@ -16,10 +16,8 @@ namespace SDKManager.Converters
         System.Globalization.CultureInfo culture)
         {
             string sourceValue = value as string;
-            string convertedValue = null;
             // Always uses PNG; _defaultValue is not applied. A null input gives " 24x24.PNG".
-            convertedValue = string.Format(_formatImageSource, sourceValue, ImageType.PNG);
-            return convertedValue;
+            return string.Format(_formatImageSource, sourceValue, ImageType.PNG);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter,

@@ -15,12 +15,10 @@ namespace SDKManager.Converters
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             string sourceValue = value as string;
-            string convertedValue = null;
 
             // Null gives an empty string. A version with fewer than five parts gives a path that
             // ends straight after the variable, with an empty folder segment.
-            convertedValue = value == null ? string.Empty : string.Format(_formatLocalReference, ConvertVersionStringToPath(sourceValue));
-            return convertedValue;
+            return value == null ? string.Empty : string.Format(_formatLocalReference, ConvertVersionStringToPath(sourceValue));
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
