@@ -127,7 +127,7 @@ namespace SDKManager
 			}
 		}
 
-		#region Public Methods
+		#region Public Properties
 
 		private Exception _exception;
 		/// <summary>
@@ -140,7 +140,7 @@ namespace SDKManager
 			set { this._exception = value; }
 		}
 
-		#endregion Public Methods
+		#endregion Public Properties
 
 		#region Implementation
 
